@@ -1,0 +1,7 @@
+namespace Tanks
+{
+    /// <summary>
+    /// Members are numbered in the order listed, so reordering them changes their integer values.
+    /// </summary>
+    public enum ObjDirection { Top, Right, Left, Bottom }
+}

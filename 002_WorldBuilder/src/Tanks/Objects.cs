@@ -1,0 +1,115 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using System.IO;
+
+namespace Tanks
+{
+    // базовый класс игрового объекта на игровой карте
+    // объекты могут быть статичны или активны
+    public abstract class GameObject
+    {
+        // координаты верхнего левого угла
+        public int m_nX { get; set; }
+        public int m_nY { get; set; }
+
+        // атрибуты
+        public Sprite m_Sprite;
+
+        protected GameObject()
+        {
+        }
+    }
+
+    public class Tank : GameObject
+    {
+        public String m_strTankName        { get; set; }
+        public String m_strTankDescr       { get; set; }
+
+        public int m_nHealth               { get; set; }
+        public int m_nAttack               { get; set; }
+        public int m_nDefence              { get; set; }
+        public int m_nAttackDist           { get; set; }
+        public int m_nVelocity             { get; set; }
+
+        public Tank() { }
+        public Tank(String strFileName)
+        {
+            loadFromFile(strFileName);
+        }
+
+        /// <summary>
+        /// Returns 1 on success, -1 when the signature does not match, and 0 on any exception, such
+        /// as a missing or truncated file. Fields read before a failure keep their new values.
+        /// </summary>
+        public int loadFromFile(String strFileName)
+        {
+            try
+            {
+                using (BinaryReader tReader = new BinaryReader(new FileStream(strFileName, FileMode.Open, FileAccess.Read)))
+                {
+                    // ReadString reads a length-prefixed string, matching
+                    // BinaryWriter.Write(string) in saveToFile.
+                    String strChankSign = tReader.ReadString();
+                    if (!strChankSign.Equals(Consts.strTanksSign)) return -1;
+
+                    m_strTankName = tReader.ReadString();
+                    m_strTankDescr = tReader.ReadString();
+
+                    // This read order (attack, distance, defence, health, velocity) must match the
+                    // write order in saveToFile, not the order in which the properties are
+                    // declared.
+                    m_nAttack = tReader.ReadInt32();
+                    m_nAttackDist = tReader.ReadInt32();
+                    m_nDefence = tReader.ReadInt32();
+                    m_nHealth = tReader.ReadInt32();
+                    m_nVelocity = tReader.ReadInt32();
+
+                    // загрузка ассоциированного изображения
+                    String sPath = (Consts.strResTanksPath); // место положения "ресурсов"
+                    FileInfo fInfo = new FileInfo(strFileName);                     // получим имя файла из того, что прочитали
+                    // The image is always looked up in the resources folder, whatever folder the
+                    // tank file is in. For example, C:\x\T1.tank gives Resources\T1.png.
+                    sPath += strFileName.Substring(strFileName.IndexOf(fInfo.Name));// вырежем имя файла
+                    sPath = sPath.Replace(fInfo.Extension, "") + ".png";            // поменяем у файла расширение на ".png"
+                    m_Sprite = new Sprite(sPath);                                   // создадим спрайт
+                }
+                return 1;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        public void saveToFile(String strFileName)
+        {
+            // FileMode.Create replaces an existing tank file.
+            using (BinaryWriter tWriter = new BinaryWriter(new FileStream(strFileName, FileMode.Create, FileAccess.Write)))
+            {
+                // The signature comes first so that loadFromFile can reject other files before
+                // reading any fields.
+                tWriter.Write(Consts.strTanksSign);             // запись метки файла
+                tWriter.Write(m_strTankName);                   
+                tWriter.Write(m_strTankDescr);
+
+                tWriter.Write(m_nAttack);
+                tWriter.Write(m_nAttackDist);
+                tWriter.Write(m_nDefence);
+                tWriter.Write(m_nHealth);
+                tWriter.Write(m_nVelocity);
+            }
+
+            // запись файла изображения танка
+            String sPath =(Consts.strResTanksPath); // место положения "ресурсов"
+            FileInfo fInfo = new FileInfo(strFileName);                     // получим имя файла из того, что прочитали
+            sPath += strFileName.Substring(strFileName.IndexOf(fInfo.Name));// вырежем имя файла
+            sPath = sPath.Replace(fInfo.Extension, "") + ".png";            // поменяем у файла расширение на ".png"
+
+            // File.Copy does not overwrite, so it throws when the PNG already exists. By then the
+            // .tank file has already been written.
+            File.Copy(m_Sprite.m_strFileName, sPath);
+        }
+    }
+}

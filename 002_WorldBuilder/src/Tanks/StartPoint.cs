@@ -1,0 +1,15 @@
+using System.Windows;
+
+namespace Tanks
+{
+    public class StartPoint : GameObject
+    {
+        public StartPoint()
+        {
+            sprSprite = new Sprite();
+            
+            // Every start point loads its own copy of the image into its new sprite.
+            Sprite.setImage(Consts.strResWorldPath + "startpoint.png", ref sprSprite.m_imgImage);
+        }
+    }
+}
