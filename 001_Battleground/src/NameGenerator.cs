@@ -22,17 +22,15 @@ namespace Battleground
         public string getName()
         {
             string strRet = null;
-            // Seeding with the current millisecond (0–999) means calls within the same millisecond
-            // get the same name.
-            Random rnd = new Random(DateTime.Now.Millisecond);
             // A missing list file is skipped; with both files missing the result is null, and with
             // names only it ends in a trailing space.
-            if (m_strNames != null) strRet = strRet + m_strNames[rnd.Next(0, m_strNames.Length)] + " ";
-            if (m_strSurnames != null) strRet += m_strSurnames[rnd.Next(0, m_strSurnames.Length)];
+            if (m_strNames != null) strRet = strRet + m_strNames[m_rnd.Next(0, m_strNames.Length)] + " ";
+            if (m_strSurnames != null) strRet += m_strSurnames[m_rnd.Next(0, m_strSurnames.Length)];
             return strRet;
         }
 
         private string[] m_strNames;
         private string[] m_strSurnames;
+        private Random m_rnd = new Random();
     }
 }

@@ -42,9 +42,9 @@ namespace Battleground
             m_sScript = new Script(strScriptFile, this);
             loadFromFile(strTankFile, false);
             m_strCommander = strCommName;
-            // Recolouring reads sprSprite.strFileName, so it must run after loadFromFile has
+            // Recolouring reads m_Sprite.m_strFileName, so it must run after loadFromFile has
             // filled it in.
-            Tanks.Sprite.setImage(this.sprSprite.strFileName, ref this.sprSprite.m_imgImage, System.Drawing.Color.Black, Tanks.Sprite.translateColour(cColour));
+            Tanks.Sprite.setImage(this.m_Sprite.m_strFileName, ref this.m_Sprite.m_bmpImage, System.Drawing.Color.Black, Tanks.Sprite.translateColour(cColour));
         }
 
         public void setMap(GameMap gmMap)
@@ -188,7 +188,7 @@ namespace Battleground
             if (!this.enemyVisible()) return;
             // attacked returns true only on the fatal hit. The dead tank's cell then turns Blocked
             // and can't be targeted again, so each kill counts once.
-            if((m_gmMap.MapCells[this.getEnemyPos()].objObject as OnGameTank).attacked(this.nAttack))
+            if((m_gmMap.MapCells[this.getEnemyPos()].m_Object as OnGameTank).attacked(this.nAttack))
             {
                 ++m_nDestroyed;
             }
@@ -209,14 +209,14 @@ namespace Battleground
             if (nNewHealth > 0)
             {
                 m_nHealth = nNewHealth;
-                m_gmMap.MapCells[this.ccPosition].objObject.setEffect(Consts.strResWorldPath + "blast.png");
+                m_gmMap.MapCells[this.ccPosition].m_Object.setEffect(Consts.strResWorldPath + "blast.png");
                 return false;
             }
             else
             {
                 m_bIsAlive = false;
                 m_gmMap.MapCells[this.ccPosition].cmMode = CellMode.Blocked;
-                m_gmMap.MapCells[this.ccPosition].objObject.setImage(Consts.strResWorldPath + "broken.png");
+                m_gmMap.MapCells[this.ccPosition].m_Object.setImage(Consts.strResWorldPath + "broken.png");
                 return true;
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using WorldBuilding.WorldObject;
 namespace Battleground
 {
     /// <summary>
@@ -103,8 +102,9 @@ namespace Battleground
             List<string> lstFunction = new List<string>();
             m_Code = new Dictionary<string, List<string>>();
            
-            foreach (string str in lstText)
-            {               
+            for (int nLine = 0; nLine < lstText.Count; nLine++)
+            {
+                string str = lstText[nLine];
                 // Lines are upper-cased before matching, so commands and function names are
                 // case-insensitive.
                 string s = str.Trim(" \t\n\r".ToCharArray()).ToUpper();
@@ -119,13 +119,12 @@ namespace Battleground
                         if (!bFunc)
                         {
                             strFuncName = s.Substring(s.IndexOf("FUNC ") + "FUNC ".Length);
-                            // Error line numbers are zero-based indexes of the first identical raw
-                            // line, so a repeated line reports its first occurrence.
-                            if (strFuncName.Length == 0) throw new Exception(String.Format("Ожидается имя. Строка: {0}", lstText.IndexOf(str)));
+                            // Error messages give the 1-based number of the line at fault.
+                            if (strFuncName.Length == 0) throw new Exception(String.Format("Ожидается имя. Строка: {0}", nLine + 1));
                             bFunc = true;
                             continue;
                         }
-                        else if (!noCheck) throw new Exception(String.Format("Ожидается \"END\". Строка: {0}", lstText.IndexOf(str)));
+                        else if (!noCheck) throw new Exception(String.Format("Ожидается \"END\". Строка: {0}", nLine + 1));
                 }
                 if (s.IndexOf("END.") != -1)
                 {
@@ -134,13 +133,13 @@ namespace Battleground
                         bFunc = false;
                         // An empty function throws even with noCheck set, so editor stubs left
                         // unfilled cannot be loaded.
-                        if (lstFunction.Count == 0) throw new Exception(String.Format("Пустая функция. Строка: {0}", lstText.IndexOf(str)));
+                        if (lstFunction.Count == 0) throw new Exception(String.Format("Пустая функция. Строка: {0}", nLine + 1));
                         // A second function with the same name throws from Dictionary.Add.
                         m_Code.Add(strFuncName, lstFunction);
                         lstFunction = new List<string>();
                         continue;
                     }
-                    else if(!noCheck) throw new Exception(String.Format("\"END.\" должен завершать функцию! Строка: {0}", lstText.IndexOf(str)));
+                    else if(!noCheck) throw new Exception(String.Format("\"END.\" должен завершать функцию! Строка: {0}", nLine + 1));
                 }
                 if (bFunc)
                 {
@@ -150,22 +149,22 @@ namespace Battleground
                     {
                         if (s.Contains(" "))
                         {
-                            if (!m_lstCommands.Contains(s.Substring(0, s.IndexOf(" ")))) throw new Exception(String.Format("Неизвестная командв \"{0}\". Строка: {1}", s, lstText.IndexOf(str)));
+                            if (!m_lstCommands.Contains(s.Substring(0, s.IndexOf(" ")))) throw new Exception(String.Format("Неизвестная командв \"{0}\". Строка: {1}", s, nLine + 1));
                             int n = 0;
                             // The offset keeps its leading space; Int32.TryParse accepts that
                             // whitespace, and the same text is converted again at run time.
                             if (Int32.TryParse(s.Substring(s.IndexOf(' ')), out n)) lstFunction.Add(s);
-                            else if(!noCheck) throw new Exception(String.Format("Ожидается число. Строка: {0}", lstText.IndexOf(str)));                            
+                            else if(!noCheck) throw new Exception(String.Format("Ожидается число. Строка: {0}", nLine + 1));                            
                         }
-                        else throw new Exception(String.Format("Неизвестная командв \"{0}\". Строка: {1}", s, lstText.IndexOf(str)));
+                        else throw new Exception(String.Format("Неизвестная командв \"{0}\". Строка: {1}", s, nLine + 1));
                     }
                     else
                     {                         
                         if (m_lstCommands.Contains(s.ToUpper())) lstFunction.Add(s);
-                        else if(!noCheck) throw new Exception(String.Format("Неопознанный символ \"{0}\" Строка: {1}", s, lstText.IndexOf(str)));
+                        else if(!noCheck) throw new Exception(String.Format("Неопознанный символ \"{0}\" Строка: {1}", s, nLine + 1));
                     }
                 }
-                else if (!noCheck) throw new Exception(String.Format("Команды нужно размещать внутри функции! Строка: {0}", lstText.IndexOf(str)));
+                else if (!noCheck) throw new Exception(String.Format("Команды нужно размещать внутри функции! Строка: {0}", nLine + 1));
                 
             }           
         }

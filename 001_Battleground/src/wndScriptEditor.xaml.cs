@@ -28,6 +28,13 @@ namespace Battleground
             strCode+= ("FUNC ONDAMAGE\n#Разместите здесь код реакции на попадание\n\nEND.\n\n");
             strCode += ("FUNC ONENEMY\n#Разместите здесь код реакции на обнаружение врага\n\nEND.");
             tbScript.Text = strCode;
+            m_IsSaved = true;
+        }
+
+        //Правка текста пользователем
+        private void tbScript_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            m_IsSaved = false;
         }
 
         //Готовность файла к работе с программой

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Tanks
 {
@@ -10,9 +11,32 @@ namespace Tanks
             // Callers append file names directly, so the trailing backslash is required.
             get { return @"Resources\"; }
         }
+        public static String strResMapsPath
+        {
+            get { return @"Resources\Maps\"; }
+        }
+        public static String strResWorldPath
+        {
+            get { return @"Resources\World\"; }
+        }
+        // файл подсказок по командам скрипта, строки вида "КОМАНДА#подсказка"
+        public static String strCmdHints
+        {
+            get { return @"Resources\CmdHints.txt"; }
+        }
         public static String strTanksSign
         {
             get { return "TANKFILE"; }
+        }
+        public static String strMapsSign
+        {
+            get { return "MAPFILE"; }
+        }
+
+        // проверка наличия папки ресурсов и её подпапок
+        public static bool POST()
+        {
+            return Directory.Exists(strResTanksPath) && Directory.Exists(strResMapsPath) && Directory.Exists(strResWorldPath);
         }
     }//end Consts
 }

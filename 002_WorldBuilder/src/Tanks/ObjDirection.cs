@@ -3,5 +3,5 @@ namespace Tanks
     /// <summary>
     /// Members are numbered in the order listed, so reordering them changes their integer values.
     /// </summary>
-    public enum ObjDirection { Top, Right, Left, Bottom }
+    public enum ObjDirection { North, East, West, South }
 }

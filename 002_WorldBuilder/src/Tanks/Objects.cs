@@ -16,9 +16,24 @@ namespace Tanks
 
         // атрибуты
         public Sprite m_Sprite;
+        public Sprite m_sprEffect;       // эффект поверх объекта (взрыв), рисуется один раз
+
+        // куда обращён объект
+        public ObjDirection odDirection { get; set; }
 
         protected GameObject()
         {
+        }
+
+        public void setImage(String strFileName)
+        {
+            m_Sprite = new Sprite(strFileName);
+        }
+
+        // эффект покажет следующая перерисовка слоя эффектов, после чего он исчезнет
+        public void setEffect(String strFileName)
+        {
+            m_sprEffect = new Sprite(strFileName);
         }
     }
 
@@ -33,6 +48,12 @@ namespace Tanks
         public int m_nAttackDist           { get; set; }
         public int m_nVelocity             { get; set; }
 
+        public String strTankName          { get { return m_strTankName; } }
+        public int nHealth                 { get { return m_nHealth; } }
+        public int nAttack                 { get { return m_nAttack; } }
+        public int nDefence                { get { return m_nDefence; } }
+        public int nVelocity               { get { return m_nVelocity; } }
+
         public Tank() { }
         public Tank(String strFileName)
         {
@@ -44,6 +65,15 @@ namespace Tanks
         /// as a missing or truncated file. Fields read before a failure keep their new values.
         /// </summary>
         public int loadFromFile(String strFileName)
+        {
+            return loadFromFile(strFileName, true);
+        }
+
+        /// <summary>
+        /// With bLoadImage false the sprite only keeps the picture's file name, for a caller that
+        /// loads the picture itself.
+        /// </summary>
+        public int loadFromFile(String strFileName, bool bLoadImage)
         {
             try
             {
@@ -73,7 +103,10 @@ namespace Tanks
                     // tank file is in. For example, C:\x\T1.tank gives Resources\T1.png.
                     sPath += strFileName.Substring(strFileName.IndexOf(fInfo.Name));// вырежем имя файла
                     sPath = sPath.Replace(fInfo.Extension, "") + ".png";            // поменяем у файла расширение на ".png"
-                    m_Sprite = new Sprite(sPath);                                   // создадим спрайт
+                    if (bLoadImage)
+                        m_Sprite = new Sprite(sPath);                               // создадим спрайт
+                    else
+                        m_Sprite = new Sprite() { m_strFileName = sPath };
                 }
                 return 1;
             }
@@ -81,6 +114,13 @@ namespace Tanks
             {
                 return 0;
             }
+        }
+
+        // описание танка из файла; пустая строка, если файл не прочитан
+        public static String getDescr(String strFileName)
+        {
+            Tank tTank = new Tank();
+            return tTank.loadFromFile(strFileName, false) == 1 ? tTank.m_strTankDescr : "";
         }
 
         public void saveToFile(String strFileName)

@@ -6,10 +6,10 @@ namespace Tanks
     {
         public StartPoint()
         {
-            sprSprite = new Sprite();
+            m_Sprite = new Sprite();
             
             // Every start point loads its own copy of the image into its new sprite.
-            Sprite.setImage(Consts.strResWorldPath + "startpoint.png", ref sprSprite.m_imgImage);
+            Sprite.setImage(Consts.strResWorldPath + "startpoint.png", ref m_Sprite.m_bmpImage);
         }
     }
 }

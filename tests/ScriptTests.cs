@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using Battleground;
+using Xunit;
+
+namespace Battleground.Tests
+{
+    public class ScriptTests
+    {
+        [Fact]
+        public void CompleteScriptPassesTheCheck()
+        {
+            List<string> lstText = new List<string> {
+                "FUNC MAIN", "# проверка", "  isForwardFree", "JF 2", "MOVE", "JUMP -4", "TURNLEFT", "END.",
+                "", "FUNC ONDAMAGE", "TURNRIGHT", "END.",
+                "FUNC ONENEMY", "ISENEMYVISIBLE", "JT 1", "SHOOT", "ISLEFTFREE", "ISRIGHTFREE", "END." };
+
+            new Script().loadFromText(lstText, false);
+        }
+
+        [Theory]
+        [InlineData("FUNC MAIN|MOVE|END.|END.", "\"END.\" должен завершать функцию! Строка: 4")]
+        [InlineData("FUNC MAIN|MOVE|END.|MOVE", "Команды нужно размещать внутри функции! Строка: 4")]
+        [InlineData("FUNC MAIN|FUNC ONENEMY|MOVE|END.", "Ожидается \"END\". Строка: 2")]
+        [InlineData("FUNC MAIN|MOVE|FLY|END.", "Неопознанный символ \"FLY\" Строка: 3")]
+        [InlineData("FUNC MAIN|JF X|END.", "Ожидается число. Строка: 2")]
+        [InlineData("FUNC MAIN|JZ 2|END.", "Неизвестная командв \"JZ 2\". Строка: 2")]
+        [InlineData("FUNC MAIN|JUMP|END.", "Неизвестная командв \"JUMP\". Строка: 2")]
+        [InlineData("FUNC", "Ожидается имя. Строка: 1")]
+        public void SyntaxErrorNamesTheLineAtFault(string strScript, string strMessage)
+        {
+            Exception ex = Assert.ThrowsAny<Exception>(() => new Script().loadFromText(new List<string>(strScript.Split('|')), false));
+            Assert.Equal(strMessage, ex.Message);
+        }
+
+        [Fact]
+        public void EmptyFunctionFailsEvenWithoutChecks()
+        {
+            List<string> lstText = new List<string> { "FUNC MAIN", "MOVE", "END.", "FUNC ONENEMY", "# пусто", "END." };
+
+            Exception ex = Assert.ThrowsAny<Exception>(() => new Script().loadFromText(lstText, true));
+            Assert.Equal("Пустая функция. Строка: 6", ex.Message);
+        }
+    }
+}
