@@ -97,6 +97,37 @@ namespace Tanks
             }
         }
 
+        // пустая карта: все клетки свободны
+        public void createEmpty(int nWidth, int nHeight)
+        {
+            strDescription = "";
+            build(nWidth, nHeight, new CellMode[nWidth * nHeight]);
+        }
+
+        /// <summary>
+        /// Writes the format that loadFromFile reads; the number of players is the number of
+        /// SpawnTank cells.
+        /// </summary>
+        public void saveToFile(String strFileName)
+        {
+            int nSpawns = 0;
+            foreach (MapCell mcCell in MapCells.Values)
+                if (mcCell.cmMode == CellMode.SpawnTank)
+                    nSpawns++;
+
+            using (BinaryWriter mWriter = new BinaryWriter(new FileStream(strFileName, FileMode.Create, FileAccess.Write)))
+            {
+                mWriter.Write(Consts.strMapsSign);
+                mWriter.Write(strDescription);
+                mWriter.Write(nSpawns);
+                mWriter.Write(m_nWidth);
+                mWriter.Write(m_nHeight);
+                for (int y = 0; y < m_nHeight; y++)
+                    for (int x = 0; x < m_nWidth; x++)
+                        mWriter.Write((int)MapCells[new CellCoord(x, y)].cmMode);
+            }
+        }
+
         // раскладывает клетки по холсту: одно изображение 50 x 50 на клетку
         private void build(int nWidth, int nHeight, CellMode[] arrModes)
         {

@@ -147,9 +147,9 @@ namespace Tanks
             sPath += strFileName.Substring(strFileName.IndexOf(fInfo.Name));// вырежем имя файла
             sPath = sPath.Replace(fInfo.Extension, "") + ".png";            // поменяем у файла расширение на ".png"
 
-            // File.Copy does not overwrite, so it throws when the PNG already exists. By then the
-            // .tank file has already been written.
-            File.Copy(m_Sprite.m_strFileName, sPath);
+            // An existing picture is replaced; a picture that already is that file is left as it is.
+            if (!Path.GetFullPath(m_Sprite.m_strFileName).Equals(Path.GetFullPath(sPath), StringComparison.OrdinalIgnoreCase))
+                File.Copy(m_Sprite.m_strFileName, sPath, true);
         }
     }
 }

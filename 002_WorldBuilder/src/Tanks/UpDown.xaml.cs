@@ -38,8 +38,19 @@ namespace Tanks
         /// </summary>
         public void setValue(int nNewValue)
         {
-            Value = nNewValue;
+            changeValue(nNewValue);
             UpdateTextBlock();
+        }
+
+        // меняет значение и сообщает об изменении через ValueChanged
+        private void changeValue(int nNewValue)
+        {
+            if (nNewValue == Value)
+                return;
+
+            int nOldValue = Value;
+            Value = nNewValue;
+            OnValueChanged(new RoutedPropertyChangedEventArgs<decimal>(nOldValue, nNewValue, ValueChangedEvent));
         }
 
         public int getValue()
@@ -51,7 +62,7 @@ namespace Tanks
         {
             // Steps by 1 and stops at MaxValue inclusive.
             if (Value < MaxValue)
-                Value += 1;
+                changeValue(Value + 1);
 
             UpdateTextBlock();
         }
@@ -59,7 +70,7 @@ namespace Tanks
         private void btnDown_Click(object sender, RoutedEventArgs e)
         {
             if (Value > MinValue)
-                Value -= 1;
+                changeValue(Value - 1);
 
             UpdateTextBlock();
         }
@@ -84,8 +95,7 @@ namespace Tanks
         private void tbValue_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Input is rejected whole if it holds any non-digit, so a minus sign cannot be typed.
-            // Typed digits change the text only; Value changes only through the buttons and
-            // setValue.
+            // A typed number becomes the Value through tbValue_TextChanged.
             foreach (char c in e.Text)
             {
                 if (!Char.IsDigit(c) || c == ' ')
@@ -94,6 +104,13 @@ namespace Tanks
                     break;
                 }
             }
+        }
+
+        private void tbValue_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            int nTyped;
+            if (Int32.TryParse(tbValue.Text, out nTyped))
+                changeValue(nTyped);
         }
     }
 }

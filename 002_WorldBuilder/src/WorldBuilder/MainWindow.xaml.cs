@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 
 
 using Tanks;
@@ -15,15 +16,121 @@ namespace WorldBuilder
         protected GameMap m_currentMap;
         protected bool m_bIsSaved;
         protected bool m_bIsWorking; // открыта или создана карта
+        protected string m_strMapName; // имя файла карты, null для новой
 
         public MainWindow()
         {
             InitializeComponent();
+            LoadObjects();
         }
 
+        // виды, которые можно задать клетке карты
         private void LoadObjects()
         {
+            cbObjectType.Items.Add(new ComboBoxItem() { Content = "Свободная земля", Tag = CellMode.Free });
+            cbObjectType.Items.Add(new ComboBoxItem() { Content = "Препятствие", Tag = CellMode.Blocked });
+            cbObjectType.Items.Add(new ComboBoxItem() { Content = "Стартовая точка", Tag = CellMode.SpawnTank });
+            cbObjectType.SelectedIndex = 0;
+        }
 
+        // клетка получает вид: стартовая точка держит объект StartPoint, остальные - ничего
+        private void setCellKind(MapCell mcCell, CellMode cmKind)
+        {
+            mcCell.delObject();
+            mcCell.setMode(cmKind);
+            if (cmKind == CellMode.SpawnTank)
+                mcCell.setObject(new StartPoint());
+        }
+
+        private void cnvMap_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (!m_bIsWorking || cbObjectType.SelectedItem == null)
+                return;
+
+            Point ptClick = e.GetPosition(cnvMap);
+            CellCoord ccCell = new CellCoord((int)(ptClick.X / 50), (int)(ptClick.Y / 50));
+            if (!m_currentMap.MapCells.ContainsKey(ccCell))
+                return;
+
+            setCellKind(m_currentMap.MapCells[ccCell], (CellMode)((ComboBoxItem)cbObjectType.SelectedItem).Tag);
+            m_currentMap.Repaint(true, true, false);
+        }
+
+        private void btnClearMap_Click(object sender, RoutedEventArgs e)
+        {
+            if (!m_bIsWorking)
+                return;
+
+            foreach (MapCell mcCell in m_currentMap.MapCells.Values)
+                setCellKind(mcCell, CellMode.Free);
+            m_currentMap.Repaint(true, true, false);
+        }
+
+        private void miOpenMap_Click(object sender, RoutedEventArgs e)
+        {
+            wndOpenMap wndOpen = new wndOpenMap();
+            wndOpen.Owner = this;
+            if (wndOpen.ShowDialog() != true)
+                return;
+
+            GameMap gmMap = new GameMap(cnvMap);
+            switch (gmMap.loadFromFile(Consts.strResMapsPath + wndOpen.m_strSelectedMap + ".map"))
+            {
+                case 1:
+                    m_currentMap = gmMap;
+                    m_strMapName = wndOpen.m_strSelectedMap;
+                    m_bIsWorking = true;
+                    cnvMap.Width = 50 * m_currentMap.nWidth;
+                    cnvMap.Height = 50 * m_currentMap.nHeight;
+                    m_currentMap.Repaint(true, true, false);
+                    break;
+                case -1:
+                    MessageBox.Show("Это не файл карты!");
+                    break;
+                default:
+                    MessageBox.Show("Неизвестная ошибка при загрузке карты!");
+                    break;
+            }
+        }
+
+        // сохранение под текущим именем, для новой карты - как "Сохранить как"
+        private void miSaveMap_Click(object sender, RoutedEventArgs e)
+        {
+            if (!m_bIsWorking)
+                return;
+
+            if (m_strMapName == null)
+                miSaveMapAs_Click(sender, e);
+            else
+                m_currentMap.saveToFile(Consts.strResMapsPath + m_strMapName + ".map");
+        }
+
+        private void miSaveMapAs_Click(object sender, RoutedEventArgs e)
+        {
+            if (!m_bIsWorking)
+                return;
+
+            wndSaveMap wndSave = new wndSaveMap(m_strMapName);
+            wndSave.Owner = this;
+            if (wndSave.ShowDialog() != true)
+                return;
+
+            wndMapDescr wndDescr = new wndMapDescr();
+            wndDescr.Owner = this;
+            wndDescr.strDescription = m_currentMap.strDescription;
+            if (wndDescr.ShowDialog() != true)
+                return;
+
+            m_currentMap.strDescription = wndDescr.strDescription;
+            m_strMapName = wndSave.strSelectedName;
+            m_currentMap.saveToFile(Consts.strResMapsPath + m_strMapName + ".map");
+        }
+
+        private void miHelp_Click(object sender, RoutedEventArgs e)
+        {
+            wndAbout wndHelp = new wndAbout();
+            wndHelp.Owner = this;
+            wndHelp.ShowDialog();
         }
 
         private void miTanks_Click(object sender, RoutedEventArgs e)
@@ -43,6 +150,12 @@ namespace WorldBuilder
                 // 500 canvas.
                 cnvMap.Width = 50 * twndNewMap.m_nSelectedWidth;
                 cnvMap.Height = 50 * twndNewMap.m_nSelectedHeight;
+
+                m_currentMap = new GameMap(cnvMap);
+                m_currentMap.createEmpty(twndNewMap.m_nSelectedWidth, twndNewMap.m_nSelectedHeight);
+                m_strMapName = null;
+                m_bIsWorking = true;
+                m_currentMap.Repaint(true, true, false);
             }
         }
     }

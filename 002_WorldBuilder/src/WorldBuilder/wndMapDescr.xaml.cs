@@ -23,6 +23,11 @@ namespace WorldBuilder
             DialogResult = true;
         }
 
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+        }
+
         #region Properties
 
         /// <summary>
