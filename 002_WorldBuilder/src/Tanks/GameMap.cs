@@ -211,7 +211,7 @@ namespace Tanks
         // описание из заголовка файла карты; пустая строка, если это не файл карты
         public static String getDescription(String strFileName)
         {
-            String strDescr = "";
+            String strDescr;
             readHead(strFileName, out strDescr);
             return strDescr;
         }
