@@ -39,6 +39,15 @@ namespace Tanks
             m_Object = null;
             cmMode = CellMode.Free;
         }
+
+        // вид клетки: стартовая точка держит объект StartPoint, остальные - ничего
+        public void setKind(CellMode cmKind)
+        {
+            delObject();
+            setMode(cmKind);
+            if (cmKind == CellMode.SpawnTank)
+                setObject(new StartPoint());
+        }
     }
 
     // класс игровой карты
@@ -145,12 +154,9 @@ namespace Tanks
                     MapCell mcCell = new MapCell();
                     mcCell.m_nX = x;
                     mcCell.m_nY = y;
-                    mcCell.setMode(arrModes[y * nWidth + x]);
+                    mcCell.setKind(arrModes[y * nWidth + x]);
                     if (mcCell.cmMode == CellMode.SpawnTank)
-                    {
-                        mcCell.setObject(new StartPoint());
                         m_nPlayers++;
-                    }
 
                     mcCell.m_ImgImage = new Image();
                     mcCell.m_ImgImage.Width = 50;

@@ -33,15 +33,6 @@ namespace WorldBuilder
             cbObjectType.SelectedIndex = 0;
         }
 
-        // клетка получает вид: стартовая точка держит объект StartPoint, остальные - ничего
-        private void setCellKind(MapCell mcCell, CellMode cmKind)
-        {
-            mcCell.delObject();
-            mcCell.setMode(cmKind);
-            if (cmKind == CellMode.SpawnTank)
-                mcCell.setObject(new StartPoint());
-        }
-
         private void cnvMap_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (!m_bIsWorking || cbObjectType.SelectedItem == null)
@@ -52,7 +43,7 @@ namespace WorldBuilder
             if (!m_currentMap.MapCells.ContainsKey(ccCell))
                 return;
 
-            setCellKind(m_currentMap.MapCells[ccCell], (CellMode)((ComboBoxItem)cbObjectType.SelectedItem).Tag);
+            m_currentMap.MapCells[ccCell].setKind((CellMode)((ComboBoxItem)cbObjectType.SelectedItem).Tag);
             m_currentMap.Repaint(true, true, false);
         }
 
@@ -62,7 +53,7 @@ namespace WorldBuilder
                 return;
 
             foreach (MapCell mcCell in m_currentMap.MapCells.Values)
-                setCellKind(mcCell, CellMode.Free);
+                mcCell.setKind(CellMode.Free);
             m_currentMap.Repaint(true, true, false);
         }
 
