@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Battleground;
 using Xunit;
 
@@ -11,11 +12,26 @@ namespace Battleground.Tests
         public void CompleteScriptPassesTheCheck()
         {
             List<string> lstText = new List<string> {
-                "FUNC MAIN", "# проверка", "  isForwardFree", "JF 2", "MOVE", "JUMP -4", "TURNLEFT", "END.",
+                "FUNC MAIN # основная", "# проверка", "  isForwardFree", "JF 2", "MOVE   # вперёд", "JUMP -4", "TURNLEFT", "END.",
                 "", "FUNC ONDAMAGE", "TURNRIGHT", "END.",
                 "FUNC ONENEMY", "ISENEMYVISIBLE", "JT 1", "SHOOT", "ISLEFTFREE", "ISRIGHTFREE", "END." };
 
             new Script().loadFromText(lstText, false);
+        }
+
+        [Fact]
+        public void HeaderWithCommentIsFoundByNameInSavedScript()
+        {
+            string strFile = Path.GetTempFileName();
+            File.WriteAllLines(strFile, new[] { "FUNC MAIN", "MOVE", "END.", "FUNC ONENEMY # враг", "SHOOT", "END." });
+            try
+            {
+                Assert.True(new Script(strFile, null).setRoutine("ONENEMY"));
+            }
+            finally
+            {
+                File.Delete(strFile);
+            }
         }
 
         [Theory]

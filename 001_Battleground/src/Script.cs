@@ -108,9 +108,9 @@ namespace Battleground
                 // Lines are upper-cased before matching, so commands and function names are
                 // case-insensitive.
                 string s = str.Trim(" \t\n\r".ToCharArray()).ToUpper();
-                // Everything from # to the end of the line is a comment; a line holding only a
-                // comment then counts as empty and is skipped.
-                if(s.IndexOf("#") != -1) s = s.Substring(0,s.IndexOf("#"));
+                // Everything from # to the end of the line is a comment and goes with the blanks
+                // before it; a line holding only a comment then counts as empty and is skipped.
+                if(s.IndexOf("#") != -1) s = s.Substring(0,s.IndexOf("#")).TrimEnd(" \t".ToCharArray());
                 if (s.Length == 0) continue;
                 // Any line containing FUNC anywhere is treated as a header; the name is the text
                 // after "FUNC ", e.g. "FUNC ONENEMY" gives "ONENEMY".
