@@ -68,12 +68,7 @@ namespace WorldBuilder
             switch (gmMap.loadFromFile(Consts.strResMapsPath + wndOpen.m_strSelectedMap + ".map"))
             {
                 case 1:
-                    m_currentMap = gmMap;
-                    m_strMapName = wndOpen.m_strSelectedMap;
-                    m_bIsWorking = true;
-                    cnvMap.Width = 50 * m_currentMap.nWidth;
-                    cnvMap.Height = 50 * m_currentMap.nHeight;
-                    m_currentMap.Repaint(true, true, false);
+                    showMap(gmMap, wndOpen.m_strSelectedMap);
                     break;
                 case -1:
                     MessageBox.Show("Это не файл карты!");
@@ -137,17 +132,23 @@ namespace WorldBuilder
             // current size.
             if (twndNewMap.ShowDialog().Value == true)
             {
-                // Each map cell takes 50 canvas units per side, so a 16 by 10 map gives an 800 by
-                // 500 canvas.
-                cnvMap.Width = 50 * twndNewMap.m_nSelectedWidth;
-                cnvMap.Height = 50 * twndNewMap.m_nSelectedHeight;
-
-                m_currentMap = new GameMap(cnvMap);
-                m_currentMap.createEmpty(twndNewMap.m_nSelectedWidth, twndNewMap.m_nSelectedHeight);
-                m_strMapName = null;
-                m_bIsWorking = true;
-                m_currentMap.Repaint(true, true, false);
+                GameMap gmMap = new GameMap(cnvMap);
+                gmMap.createEmpty(twndNewMap.m_nSelectedWidth, twndNewMap.m_nSelectedHeight);
+                showMap(gmMap, null);
             }
+        }
+
+        // открытая или новая карта становится текущей; strMapName - имя её файла, null для новой
+        private void showMap(GameMap gmMap, string strMapName)
+        {
+            m_currentMap = gmMap;
+            m_strMapName = strMapName;
+            m_bIsWorking = true;
+            // Each map cell takes 50 canvas units per side, so a 16 by 10 map gives an 800 by
+            // 500 canvas.
+            cnvMap.Width = 50 * gmMap.nWidth;
+            cnvMap.Height = 50 * gmMap.nHeight;
+            m_currentMap.Repaint(true, true, false);
         }
     }
 }
