@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Battleground;
+using Tanks;
 using Xunit;
 
 namespace Battleground.Tests
@@ -27,6 +29,40 @@ namespace Battleground.Tests
             try
             {
                 Assert.True(new Script(strFile, null).setRoutine("ONENEMY"));
+            }
+            finally
+            {
+                File.Delete(strFile);
+            }
+        }
+
+        // A tank on no map, with every stat 0: it sees no enemy and its script can only turn it.
+        private static OnGameTank idleTank()
+        {
+            return (OnGameTank)RuntimeHelpers.GetUninitializedObject(typeof(OnGameTank));
+        }
+
+        [Fact]
+        public void MissingScriptFileLeavesTheTankIdle()
+        {
+            OnGameTank ogtTank = idleTank();
+
+            new Script(Path.Combine(Path.GetTempPath(), "нет такого.script"), ogtTank).Next();
+            Assert.Equal(ObjDirection.North, ogtTank.odDirection);
+        }
+
+        [Fact]
+        public void JumpBackPastTheStartLandsOnTheFirstCommand()
+        {
+            string strFile = Path.GetTempFileName();
+            File.WriteAllLines(strFile, new[] { "FUNC MAIN", "TURNLEFT", "JUMP -5", "END." });
+            try
+            {
+                OnGameTank ogtTank = idleTank();
+                Script sScript = new Script(strFile, ogtTank);
+                sScript.Next();
+                sScript.Next();
+                Assert.Equal(ObjDirection.South, ogtTank.odDirection);
             }
             finally
             {

@@ -23,6 +23,7 @@ namespace Battleground
             {
                 MessageBox.Show( "Не могу найти папку ресурсов или одну из её подпапок!" );
                 Close();
+                return;
             }
 
             #region обнаружение карт
@@ -127,6 +128,11 @@ namespace Battleground
                 // 4. Players 1 and 2 are always present.
                 chbP3Enable.IsEnabled = nAmount >= 3 ? true : false;
                 chbP4Enable.IsEnabled = nAmount == 4 ? true : false;
+
+                // A player the map has no place for is unchecked, and his row is put back as an
+                // unchecking click would leave it.
+                if ( !chbP3Enable.IsEnabled ) { chbP3Enable.IsChecked = false; chbP4Enable_Click( chbP3Enable, e ); }
+                if ( !chbP4Enable.IsEnabled ) { chbP4Enable.IsChecked = false; chbP4Enable_Click( chbP4Enable, e ); }
             }
         }
 
@@ -260,8 +266,10 @@ namespace Battleground
 
                     wndBattle battle = new wndBattle( strMapFile, ogtTanks );
 
-                    // The battle is modal, so the settings can't change while it runs.
-                    battle.ShowDialog();
+                    // The battle is modal, so the settings can't change while it runs. A map that
+                    // failed to load has already closed the window.
+                    if ( battle.bIsLoaded )
+                        battle.ShowDialog();
                     
                     break;
                 case 0://неизвестная ошибка

@@ -214,6 +214,7 @@ namespace Battleground
             }
             else
             {
+                m_nHealth = nNewHealth;
                 m_bIsAlive = false;
                 m_gmMap.MapCells[this.ccPosition].cmMode = CellMode.Blocked;
                 m_gmMap.MapCells[this.ccPosition].m_Object.setImage(Consts.strResWorldPath + "broken.png");

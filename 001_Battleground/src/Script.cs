@@ -67,8 +67,12 @@ namespace Battleground
             m_lstCommands = new List<string>(strCommands);
            
             List<string> lstText = new List<string>();        
-            // A missing file returns early before m_scriptStack, m_Code and the routine name are
-            // set, so Next would fail on this instance.
+            m_scriptStack = new Stack<object>();
+            m_Code = new Dictionary<string, List<string>>();
+            this.strFileName = strFileName;
+            // Execution always starts in MAIN; a missing file or one without FUNC MAIN leaves the
+            // tank idle.
+            m_strRoutineName = "MAIN";
             if (!File.Exists(strFileName)) return;
             using (StreamReader srRead = new StreamReader(File.OpenRead(strFileName)))
             {
@@ -79,14 +83,9 @@ namespace Battleground
                     strLine = srRead.ReadLine();
                 }
             }
-            m_scriptStack = new Stack<object>();
             // noCheck is true here, so most syntax errors in a saved file are skipped instead of
             // thrown; an empty function or a bad jump name still throws.
             loadFromText(lstText, true);
-            this.strFileName = strFileName;
-            // Execution always starts in MAIN; a file without FUNC MAIN makes the first Next throw
-            // on the dictionary lookup.
-            m_strRoutineName = "MAIN";
         }
         /// <summary>
         /// Функция, инициализирующая объект из списка
@@ -217,6 +216,8 @@ namespace Battleground
                     if (!m_bTF) m_nIP += nShift;
                     break;
             }
+            // A jump back past the first command lands on it, e.g. "JUMP -9" at index 1.
+            if (m_nIP < -1) m_nIP = -1;
             return true;
         }
         //Функция, выполняющая повороты
@@ -286,6 +287,7 @@ namespace Battleground
             // A visible enemy switches to ONENEMY before any command runs; without such a function
             // setRoutine returns false and the current routine continues.
             if (m_ogtTank.enemyVisible()) setRoutine("ONENEMY");
+            if (!m_Code.ContainsKey(m_strRoutineName)) return;
             bool bGo = true;
             int nIterator = 0;
             // At most 10 commands run per step, so a loop made only of checks and jumps cannot

@@ -15,13 +15,19 @@ namespace Battleground
         private OnGameTank[] m_ogtTanks;
         private DispatcherTimer tmTimer;
 
+        // true when the map has loaded and the tanks are placed; a failed load closes the window
+        public bool bIsLoaded
+        {
+            get { return m_ogtTanks != null; }
+        }
+
         public wndBattle()
         {
             this.InitializeComponent();
         }
         /// <summary>
         /// loadFromFile returns 1 on success, 0 or -1 on failure, and both failures close the
-        /// window. Tanks are placed only after a successful load.
+        /// window, which is then not to be shown. Tanks are placed only after a successful load.
         /// </summary>
         public wndBattle(string strMapFile, OnGameTank[] ogtTanks)
         {
@@ -38,11 +44,11 @@ namespace Battleground
                 case 0:
                     System.Windows.MessageBox.Show("Неизвестная ошибка при загрузке карты!");
                     this.Close();
-                    break;
+                    return;
                 case -1:
                     System.Windows.MessageBox.Show("Это не файл карты!");
                     this.Close();
-                    break;
+                    return;
             }
 
             foreach (CellCoord ccC in m_Map.MapCells.Keys)

@@ -81,8 +81,9 @@ namespace Battleground
                         return;
                     case MessageBoxResult.Yes:
                         // Choosing Yes saves before opening; if the save dialog is cancelled,
-                        // opening still continues and the edits are lost.
+                        // nothing is opened and the edits stay.
                         miSave_Click(sender, e);
+                        if (!m_IsSaved) return;
                         break;
                 }
             OpenFileDialog dlgSave = new OpenFileDialog();
@@ -106,6 +107,7 @@ namespace Battleground
                         return;
                     case MessageBoxResult.Yes:
                         miSave_Click(sender, e);
+                        if (!m_IsSaved) return;
                         break;
                 }
             writeCodeStub();
