@@ -27,5 +27,13 @@ namespace Battleground.Tests
             Assert.Equal("", GameMap.getDescription(data(strName)));
             Assert.Equal(0, GameMap.getPlayerAmount(data(strName)));
         }
+
+        [Theory]
+        [InlineData("Sample.map")]
+        [InlineData("missing.tank")]
+        public void TankFromAFileThatIsNoTankFails(string strName)
+        {
+            Assert.ThrowsAny<Exception>(() => new Tank(data(strName)));
+        }
     }
 }

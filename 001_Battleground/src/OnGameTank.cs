@@ -40,7 +40,7 @@ namespace Battleground
             // The script is created before loadFromFile, so this tank already has its Script while
             // its stats are being loaded.
             m_sScript = new Script(strScriptFile, this);
-            loadFromFile(strTankFile, false);
+            if (loadFromFile(strTankFile, false) != 1) throw new System.Exception(string.Format("Не удалось открыть танк: {0}", strTankFile));
             m_strCommander = strCommName;
             // Recolouring reads m_Sprite.m_strFileName, so it must run after loadFromFile has
             // filled it in.

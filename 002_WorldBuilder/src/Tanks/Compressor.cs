@@ -77,7 +77,8 @@ namespace Tanks
             en_settings.IndentChars = "\t";
             
             // The XML is staged in dest + ".tmp", which is replaced if it exists.
-            XmlWriter writer = XmlWriter.Create(dest + ".tmp");
+            // The using declaration releases the staging file even when reading a listed file throws.
+            using XmlWriter writer = XmlWriter.Create(dest + ".tmp");
             writer.WriteStartElement("Archive");
             // This counts every path passed in, including ones skipped below, so it can exceed the
             // number of Items. DeCompressFiles counts the Items instead.

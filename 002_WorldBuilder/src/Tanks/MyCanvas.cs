@@ -14,8 +14,8 @@ namespace Tanks
         {
             // Both images are loaded again on every render pass. The drawing order puts the line
             // on top.
-            var img = new BitmapImage(new Uri(@"B:\img.png", UriKind.Relative));
-            var logo = new BitmapImage(new Uri(@"B:\img2.png", UriKind.Relative));
+            var img = new BitmapImage(new Uri(@"B:\img.png", UriKind.Absolute));
+            var logo = new BitmapImage(new Uri(@"B:\img2.png", UriKind.Absolute));
             // The first image is stretched to 150 by 150; the second is drawn at its own pixel
             // size.
             dc.DrawImage(img, new Rect(0,0,150,150));

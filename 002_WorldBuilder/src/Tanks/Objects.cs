@@ -57,7 +57,7 @@ namespace Tanks
         public Tank() { }
         public Tank(String strFileName)
         {
-            loadFromFile(strFileName);
+            if (loadFromFile(strFileName) != 1) throw new Exception(String.Format("Не удалось открыть танк: {0}", strFileName));
         }
 
         /// <summary>
