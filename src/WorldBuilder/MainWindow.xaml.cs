@@ -121,19 +121,19 @@ namespace WorldBuilder
 
         private void miTanks_Click(object sender, RoutedEventArgs e)
         {
-            wndTankEditor twndTankEditor = new wndTankEditor();
-            twndTankEditor.Show();
+            wndTankEditor wndEditor = new wndTankEditor();
+            wndEditor.Show();
         }
 
         private void miNewMap_Click(object sender, RoutedEventArgs e)
         {
-            wndStartCreateMap twndNewMap = new wndStartCreateMap();
+            wndStartCreateMap wndNewMap = new wndStartCreateMap();
             // The canvas is resized only when the dialog closes with true; cancelling leaves the
             // current size.
-            if (twndNewMap.ShowDialog().Value == true)
+            if (wndNewMap.ShowDialog().Value)
             {
                 GameMap gmMap = new GameMap(cnvMap);
-                gmMap.createEmpty(twndNewMap.m_nSelectedWidth, twndNewMap.m_nSelectedHeight);
+                gmMap.createEmpty(wndNewMap.m_nSelectedWidth, wndNewMap.m_nSelectedHeight);
                 showMap(gmMap, null);
             }
         }

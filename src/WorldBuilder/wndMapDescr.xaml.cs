@@ -15,7 +15,7 @@ namespace WorldBuilder
         private void tbDescr_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
             // OK is disabled whenever the description text becomes empty.
-            btnOk.IsEnabled = (tbDescr.Text.Length == 0)? false : true;
+            btnOk.IsEnabled = tbDescr.Text.Length != 0;
         }
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
