@@ -34,8 +34,7 @@ namespace Battleground
 
             foreach ( var map in maps )
             {
-                var mapFile = map;
-                var fi = new FileInfo( mapFile );
+                var fi = new FileInfo( map );
                 // Only the bare name is listed, e.g. "desert.map" becomes "desert". Full paths are
                 // rebuilt later by plain concatenation, so strResMapsPath must end with a
                 // separator.
@@ -54,8 +53,7 @@ namespace Battleground
 
             foreach ( var tank in tanks )
             {
-                var tankFile = tank;
-                var fi = new FileInfo( tankFile );
+                var fi = new FileInfo( tank );
                 m_lstTankList.Add( fi.Name.Substring( 0, fi.Name.Length - fi.Extension.Length ) );//имя без расширения
             }
 
@@ -126,8 +124,8 @@ namespace Battleground
 
                 // A map for 3 players enables only player 3, and player 4 needs a map for exactly
                 // 4. Players 1 and 2 are always present.
-                chbP3Enable.IsEnabled = nAmount >= 3 ? true : false;
-                chbP4Enable.IsEnabled = nAmount == 4 ? true : false;
+                chbP3Enable.IsEnabled = nAmount >= 3;
+                chbP4Enable.IsEnabled = nAmount == 4;
 
                 // A player the map has no place for is unchecked, and his row is put back as an
                 // unchecking click would leave it.

@@ -277,8 +277,7 @@ namespace Battleground
                     break;
             }
             CellCoord cCheck = new CellCoord(m_ccPosition.nX + dx, m_ccPosition.nY + dy);
-            bool b = m_gmMap.MapCells.ContainsKey(cCheck);
-            if (b == true)
+            if (m_gmMap.MapCells.ContainsKey(cCheck))
                 return m_gmMap.MapCells[cCheck].cmMode == CellMode.Free;
             return false;
         }

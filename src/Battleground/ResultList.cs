@@ -48,7 +48,7 @@ namespace Battleground
             {
                 // Each line is "name;wins;defeats"; a missing field or a non-number throws, and a
                 // script name containing ';' cannot be read back.
-                string[] ss = (string[])strLine.Split(';');
+                string[] ss = strLine.Split(';');
                 m_strScriptName = ss[0];
                 m_nWins = Convert.ToInt32(ss[1]);
                 m_nDefeats = Convert.ToInt32(ss[2]);
@@ -131,8 +131,7 @@ namespace Battleground
             
             // A script with no record is added with one win, so the first result is counted once,
             // not zero.
-            Result rZero = new Result(strScriptName, 1, 0);            
-            m_lstResults.Add(rZero);
+            m_lstResults.Add(new Result(strScriptName, 1, 0));
             
         }
         /// <summary>
@@ -147,8 +146,7 @@ namespace Battleground
                 m_lstResults[i].incDefeats();
                 return;
             }  
-            Result rZero = new Result(strScriptName, 0, 1);
-            m_lstResults.Add(rZero);
+            m_lstResults.Add(new Result(strScriptName, 0, 1));
         }
         //Функция поиска нужного скрипта
         private int find(string strScript)

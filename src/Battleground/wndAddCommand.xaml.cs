@@ -61,7 +61,7 @@ namespace Battleground
         {
             // Add stays disabled with no selection, so a true DialogResult always comes with a
             // selected item, which strSelectedCommand depends on.
-            btnAdd.IsEnabled = ( lbCmdList.SelectedIndex == -1 ) ? false : true;
+            btnAdd.IsEnabled = lbCmdList.SelectedIndex != -1;
 
             if ( lbCmdList.SelectedIndex != -1 )
             {

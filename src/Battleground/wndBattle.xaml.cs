@@ -67,33 +67,30 @@ namespace Battleground
             // or the index runs past the array. Spawns are gathered in dictionary key order, which
             // decides which tank starts where.
             CellCoord[] ccPositions = new CellCoord[m_Map.nPlayers];
-            int byPositionIndex = 0;
-            CellCoord ccTmpCell;
+            int nPositionIndex = 0;
             foreach (CellCoord ccC in m_Map.MapCells.Keys)
             {
-                ccTmpCell = ccC;
-                if (m_Map.MapCells[ccTmpCell].cmMode == CellMode.SpawnTank)
+                if (m_Map.MapCells[ccC].cmMode == CellMode.SpawnTank)
                 {
-                    ccPositions[byPositionIndex++] = ccTmpCell;
+                    ccPositions[nPositionIndex++] = ccC;
                 }
             }
-            byPositionIndex = 0;
+            nPositionIndex = 0;
             // Tanks take spawn points in order. Leftover spawn points become empty Free cells so
             // they don't block movement.
             foreach (CellCoord ccP in ccPositions)
             {
-                ccTmpCell = ccP;
-                if (byPositionIndex < m_ogtTanks.Length)
+                if (nPositionIndex < m_ogtTanks.Length)
                 {
-                    m_ogtTanks[byPositionIndex].setMap(m_Map);
-                    m_Map.MapCells[ccTmpCell].setObject(m_ogtTanks[byPositionIndex]);
-                    m_ogtTanks[byPositionIndex++].ccPosition = ccTmpCell;
-                    m_Map.MapCells[ccTmpCell].setMode(CellMode.Occupied);
+                    m_ogtTanks[nPositionIndex].setMap(m_Map);
+                    m_Map.MapCells[ccP].setObject(m_ogtTanks[nPositionIndex]);
+                    m_ogtTanks[nPositionIndex++].ccPosition = ccP;
+                    m_Map.MapCells[ccP].setMode(CellMode.Occupied);
                 }
                 else
                 {
-                    m_Map.MapCells[ccTmpCell].setMode(CellMode.Free);
-                    m_Map.MapCells[ccTmpCell].delObject();
+                    m_Map.MapCells[ccP].setMode(CellMode.Free);
+                    m_Map.MapCells[ccP].delObject();
                 }
             }
         }
@@ -192,8 +189,8 @@ namespace Battleground
         }
         private void CellEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            Image cnvCell = sender as Image;
-            CellCoord ccTag = (CellCoord)cnvCell.Tag;
+            Image imgCell = sender as Image;
+            CellCoord ccTag = (CellCoord)imgCell.Tag;
             this.tbCellInfo.Text = string.Format("{0}::{1} {2}", ccTag.nX, ccTag.nY, m_Map.MapCells[ccTag].cmMode);
         }
 

@@ -86,15 +86,15 @@ namespace Battleground
                         if (!m_IsSaved) return;
                         break;
                 }
-            OpenFileDialog dlgSave = new OpenFileDialog();
-            dlgSave.Title = "Открыть скрипт";
-            dlgSave.Filter = "Файл скрипта |*.script";
+            OpenFileDialog dlgOpen = new OpenFileDialog();
+            dlgOpen.Title = "Открыть скрипт";
+            dlgOpen.Filter = "Файл скрипта |*.script";
 
-            if (dlgSave.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (dlgOpen.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                tbScript.Text = File.ReadAllText(dlgSave.FileName);
+                tbScript.Text = File.ReadAllText(dlgOpen.FileName);
                 m_IsSaved = true;
-                m_strFileName = dlgSave.FileName;
+                m_strFileName = dlgOpen.FileName;
             }
         }
         //Кнопка Создать
@@ -120,14 +120,14 @@ namespace Battleground
         {
             List<string> lst = new List<string>();
             // A parameterless Script only parses text; it has no tank and is never run.
-            Script tmp = new Script();
+            Script scrCheck = new Script();
             try
             {
                 // GetLineText keeps line-break characters; loadFromText trims them.
                 for (int i = 0; i < tbScript.LineCount; i++) lst.Add(tbScript.GetLineText(i));
                 // noCheck false makes the parser throw on the first error, and its message is
                 // shown to the user.
-                tmp.loadFromText(lst,false);
+                scrCheck.loadFromText(lst,false);
                 System.Windows.MessageBox.Show("Ошибок не обнаружено!");
 
             }
@@ -142,10 +142,10 @@ namespace Battleground
             wndAddCommand wndAddCmd = new wndAddCommand();
             // The caret position is taken before the dialog opens, so the command is inserted
             // where the caret was when the button was pressed.
-            int temp = tbScript.SelectionStart;
+            int nCaret = tbScript.SelectionStart;
             if (wndAddCmd.ShowDialog().Value)
             {
-                tbScript.Text = tbScript.Text.Insert(temp, wndAddCmd.strSelectedCommand);
+                tbScript.Text = tbScript.Text.Insert(nCaret, wndAddCmd.strSelectedCommand);
             }
         }
     }
