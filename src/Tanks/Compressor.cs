@@ -60,8 +60,7 @@ namespace Tanks
         private static String FileToB64(String src)
         {
             Byte[] bytes = File.ReadAllBytes(src);
-            String file = Convert.ToBase64String(bytes);
-            return file;
+            return Convert.ToBase64String(bytes);
         }
         private static Byte[] B64ToFile(String src)
         {
